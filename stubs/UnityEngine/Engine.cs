@@ -72,8 +72,12 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame(float deltaTime = 1 / 60f)
+        /// <summary>
+        /// One frame of the player, which runs 60 a second.
+        /// </summary>
+        public static void Frame()
         {
+            const float deltaTime = 1 / 60f;
             Time.deltaTime = deltaTime;
             var now = objects.ToList();
             foreach (var behaviour in Behaviours(now))
