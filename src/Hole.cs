@@ -85,7 +85,7 @@ public class Hole : MonoBehaviour
             {
                 // Decays at decayMultiplier times real time and never goes below zero.
                 currentTimer = Mathf.Max(0, currentTimer - (decayMultiplier * Time.deltaTime));
-                if (currentTimer < lastChunk)
+                if (currentTimer < lastChunk - visualChunk)
                 {
                     // Keeps the sprite index from going below zero.
                     if(currentChunkSprite != 0)

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
 
             squirtTimer += Time.deltaTime;
             // Adds one squirt per squirtRechargeTime while the bottle sits at the station.
-            if (squirtTimer > squirtRechargeTime)
+            if (bSquirtRecharging && squirtTimer > squirtRechargeTime)
             {
                 SetSquirts(currentSquirts+1);
                 squirtTimer -= squirtRechargeTime;
