@@ -189,7 +189,7 @@ public class Cat : MonoBehaviour
     protected virtual void SetTargetLocation()
     {
         targetLocation = blankie.GetRandomPositionWithinBlankie();
-        var dir = (Vector2)(targetLocation - transform.position);
+        var dir = targetLocation - transform.position;
         SetDirection(dir);
     }
 
@@ -292,7 +292,6 @@ public class Cat : MonoBehaviour
     {
         // Marking as fleeing stops further squirts and lets the cat be removed off screen.
         bFlee = true;
-        var rand = Random.Range(0, 2);
         var deadSpeed = Random.Range(deadMinMoveSpeed, deadMaxMoveSpeed);
         var deadRotation = Random.Range(deadMinRotation, deadMaxRotation);
 

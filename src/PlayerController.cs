@@ -210,8 +210,7 @@ public class PlayerController : MonoBehaviour
     {
         if (currentTool)
         {
-            var go = Instantiate(currentTool.worldTool, pos, Quaternion.identity);
-            var wt = go.GetComponent<WorldTool>();
+            Instantiate(currentTool.worldTool, pos, Quaternion.identity);
             // A bottle dropped within 2 units of the station starts refilling; this throws if no
             // station exists.
             if (currentTool.toolType == ToolType.SquirtBottle && Vector3.Distance(FindObjectOfType<WaterStation>().transform.position, pos) <= 2)
