@@ -5,18 +5,18 @@ using UnityEngine;
 /// </summary>
 public class CatFleeState : CatState
 {
-    float deadMoveSpeed;
+    float moveSpeed;
     Vector2 fleeDir;
 
-    public CatFleeState(Cat cat, float deadMoveSpeed, Vector2 fleeDir) : base(cat)
+    public CatFleeState(Cat cat, float moveSpeed, Vector2 fleeDir) : base(cat)
     {
-        this.deadMoveSpeed = deadMoveSpeed;
+        this.moveSpeed = moveSpeed;
         this.fleeDir = fleeDir;
     }
 
     public override void Update()
     {
-        var fleePos = fleeDir * deadMoveSpeed * Time.deltaTime;
+        var fleePos = fleeDir * moveSpeed * Time.deltaTime;
         // Z is kept so the cat's depth does not change.
         cat.transform.position = new Vector3(cat.transform.position.x + fleePos.x, cat.transform.position.y + fleePos.y, cat.transform.position.z);
     }
