@@ -201,7 +201,7 @@ public class Cat : MonoBehaviour
     void OnBecameInvisible()
     {
         // The cat starts off screen, so without this check it would be deleted before walking in.
-        if (bFlee) //Checking that the Cat is fleeing prevents it from an early delete.
+        if (bFlee)
         {
             Destroy(gameObject);
         }

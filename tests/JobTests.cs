@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test for each job in the game, in the order of the jobs list.
+/// One test for each thing the player or the game does.
 /// </summary>
 public class JobTests : GameTest
 {
